@@ -1,0 +1,10 @@
+namespace DotNetMath.Parser
+{
+    internal class CloseBracketExpression : IMathExpression
+    {
+        public override string ToString()
+        {
+            return ")";
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace DotNetMath.Parser
+{
+    enum OperatorAssociation
+    {
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace DotNetMath.Parser
+{
+    enum ParameterType
+    {
+        Numeric,
+        String
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace DotNetMath.Parser
+{
+    internal class SeparatorExpression : IMathExpression
+    {
+        public override String ToString()
+        {
+            return ",";
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DotNetMath.Parser
+{
+    enum StringParseMode
+    {
+        None,
+        StringConstant,
+        StringVariable,
+        NumericVariableOrFunction
+    }
+}
