@@ -1,0 +1,6 @@
+namespace DotNetMath.Parser
+{
+    interface IMathExpression
+    {
+    }
+}
