@@ -59,6 +59,19 @@ namespace DotNetMath.Tests
             Assert.Equal(12, SymbolicMathSolver.Solve(parsed, context));
         }
 
+        [Fact]
+        public void SolvesCompiledExpressionWithAndWithoutContext()
+        {
+            CompiledMathExpression compiled = MathParser.Compile("(1+2)*3");
+            DefaultMathContext context = new DefaultMathContext();
+            context.SetVariable("x", 2);
+
+            Assert.Equal("12+3*", compiled.ToString());
+            Assert.Equal(9, SymbolicMathSolver.Solve(compiled));
+            Assert.Equal(9, SymbolicMathSolver.Solve(compiled, context));
+            Assert.Equal(6, SymbolicMathSolver.Solve(MathParser.Compile("x*(x+1)"), context));
+        }
+
         [Theory]
         [InlineData("Day(Date(\"2020-03-15\"),0)", 15)]
         [InlineData("Month(Date(\"2020-03-15\"))", 3)]

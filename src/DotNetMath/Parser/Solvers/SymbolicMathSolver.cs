@@ -29,6 +29,11 @@ namespace DotNetMath.Parser.Solvers
             return SymbolicMathSolver.Solve(expression, new DefaultMathContext());
         }
 
+        public static Double Solve(CompiledMathExpression expression)
+        {
+            return RPNSolver.Solve(expression);
+        }
+
         public static Double Solve(ParsedMathExpression expression)
         {
             return SymbolicMathSolver.Solve(expression, new DefaultMathContext());
