@@ -1,12 +1,31 @@
 using System;
 using System.Windows;
 using DotNetMath.Models;
+using DotNetMath.SimEq;
 using Xunit;
 
 namespace DotNetMath.Tests
 {
     public class NumericTests
     {
+        [Fact]
+        public void SolvesSimultaneousEquations()
+        {
+            SimEqSolver solver = new SimEqSolver(2);
+            solver.AddEquation(new double[] { 1, 1 }, 2);
+            solver.AddEquation(new double[] { 1, 1 }, 3);
+            Assert.Equal("No solution to these equations could be found.", Assert.Throws<InvalidOperationException>(() => solver.Solve()).Message);
+
+            solver.ClearEquations();
+            solver.AddEquation(new double[] { 1, 1 }, 3);
+            Assert.Equal("You must enter 2 equations prior to attempting to solve them!", Assert.Throws<InvalidOperationException>(() => solver.Solve()).Message);
+            solver.AddEquation(new double[] { 1, -1 }, 1);
+            Assert.Equal(new double[] { 2, 1 }, solver.Solve());
+
+            Assert.Equal("The number of coefficients in this equation must be 2", Assert.Throws<ArgumentException>(() => solver.AddEquation(new double[] { 1 }, 1)).Message);
+            Assert.Equal("A simultaneous equations solver needs at least one variable!", Assert.Throws<ArgumentException>(() => new SimEqSolver(0)).Message);
+        }
+
         [Fact]
         public void EvaluatesLinearModel()
         {

@@ -54,7 +54,8 @@ namespace DotNetMath.SimEq
 
             Double[] results = new Double[variables];
 
-            GaussJordanElimination();
+            if (!GaussJordanElimination())
+                throw new InvalidOperationException(Resources.SIMEQ_ERROR_NOSOLUTION);
 
             for (Int32 x = 0; x < matrix.GetLength(0); x++)
             {
