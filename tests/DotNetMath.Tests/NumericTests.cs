@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using DotNetMath.CurveFit;
 using DotNetMath.Models;
 using DotNetMath.SimEq;
 using Xunit;
@@ -24,6 +25,21 @@ namespace DotNetMath.Tests
 
             Assert.Equal("The number of coefficients in this equation must be 2", Assert.Throws<ArgumentException>(() => solver.AddEquation(new double[] { 1 }, 1)).Message);
             Assert.Equal("A simultaneous equations solver needs at least one variable!", Assert.Throws<ArgumentException>(() => new SimEqSolver(0)).Message);
+        }
+
+        [Fact]
+        public void FitsPolynomial()
+        {
+            PolynomialCurveFitter fitter = new PolynomialCurveFitter(2, new double[] { 0, 1, 2, 3 }, new double[] { 1, 2, 5, 10 });
+
+            Assert.Equal(new double[] { 1, 0, 1 }, fitter.SolutionCoefficients);
+            Assert.Equal(17, fitter.GetPrediction(4), 9);
+            Assert.Equal(0, fitter.MeanSquaredError, 9);
+            Assert.Equal(0, fitter.MeanPercentageError, 9);
+
+            Assert.Throws<ArgumentNullException>(() => new PolynomialCurveFitter(2, null, new double[] { 1 }));
+            Assert.Throws<ArgumentException>(() => new PolynomialCurveFitter(0, new double[] { 0, 1 }, new double[] { 1, 2 }));
+            Assert.Equal("The length of datax and datay must be equal and at least 3.", Assert.Throws<ArgumentException>(() => new PolynomialCurveFitter(2, new double[] { 0, 1, 2 }, new double[] { 1, 2 })).Message);
         }
 
         [Fact]

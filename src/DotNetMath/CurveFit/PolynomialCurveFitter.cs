@@ -20,7 +20,7 @@ namespace DotNetMath.CurveFit
                 throw new System.ArgumentNullException(DotNetMath.Properties.Resources.POLYFIT_ERROR_NULL);
             }
 
-            if (x_train.Length != y_train.Length && x_train.Length < 1)
+            if (x_train.Length != y_train.Length || x_train.Length < 1)
             {
                 throw new System.ArgumentException(DotNetMath.Properties.Resources.POLYFIT_ERROR_ARGS_DATA);
             }
