@@ -26,11 +26,11 @@ namespace DotNetMath.Parser
             table.Add(typeof(GreaterThanOperator), -1);
             table.Add(typeof(GreaterThanOrEqualOperator), -2);
 
-            table.Add(typeof(AndOperator), -3);
-            table.Add(typeof(OrOperator), -4);
+            table.Add(typeof(AndOperator), -7);
+            table.Add(typeof(OrOperator), -8);
 
-            table.Add(typeof(EqualsOperator), -7);
-            table.Add(typeof(NotEqualsOperator), -8);
+            table.Add(typeof(EqualsOperator), -3);
+            table.Add(typeof(NotEqualsOperator), -4);
 
             table.Add(typeof(AssignmentOperator), -9);
         }

@@ -23,6 +23,12 @@ namespace DotNetMath.Tests
             solver.AddEquation(new double[] { 1, -1 }, 1);
             Assert.Equal(new double[] { 2, 1 }, solver.Solve());
 
+            SimEqSolver secondPivot = new SimEqSolver(3);
+            secondPivot.AddEquation(new double[] { 0, 1, 1 }, 3);
+            secondPivot.AddEquation(new double[] { 0, 1, -1 }, 1);
+            secondPivot.AddEquation(new double[] { 1, 1, 1 }, 6);
+            Assert.Equal(new double[] { 3, 2, 1 }, secondPivot.Solve());
+
             Assert.Equal("The number of coefficients in this equation must be 2", Assert.Throws<ArgumentException>(() => solver.AddEquation(new double[] { 1 }, 1)).Message);
             Assert.Equal("A simultaneous equations solver needs at least one variable!", Assert.Throws<ArgumentException>(() => new SimEqSolver(0)).Message);
         }

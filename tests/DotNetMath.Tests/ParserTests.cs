@@ -20,6 +20,11 @@ namespace DotNetMath.Tests
         [InlineData("1<2", 1)]
         [InlineData("1&&0", 0)]
         [InlineData("2*-3", -6)]
+        [InlineData("5!-1", 119)]
+        [InlineData("-(1+2) - -Sin(90°)", -2)]
+        [InlineData("1==1 && 2==2", 1)]
+        [InlineData("(0/0)!", double.NaN)]
+        [InlineData("1000000!", double.PositiveInfinity)]
         [InlineData("If(0, 1, 2) + 7%4 + Round(e) + Round(pi)", 11)]
         public void SolvesExpressions(string expression, double expected)
         {
@@ -77,6 +82,7 @@ namespace DotNetMath.Tests
         [InlineData("Month(Date(\"2020-03-15\"))", 3)]
         [InlineData("Year(Date(\"2020-03-15\"))", 2020)]
         [InlineData("Hour(Date(\"2020-03-15 13:45:10\"),0)", 13)]
+        [InlineData("Hour(UtcDate(\"2020-03-15 13:45:10\"),0)", 13)]
         [InlineData("Minute(36000000000,1)", 60)]
         [InlineData("Now() - UtcNow() - UtcOffset() < 10000000", 1)]
         public void SolvesDateFunctions(string expression, double expected)

@@ -91,6 +91,14 @@ namespace DotNetMath.Parser
                         {
                             buffer.Append(expressionStack.Pop());
                         }
+                        else if (buffer.ToString() == "-" && !(tokenList.LastOrDefault() is DivisionOperator || tokenList.LastOrDefault() is ModuloOperator || tokenList.LastOrDefault() is PowerOperator))
+                        {
+                            //a negative bracket, variable, function or spaced number is taken as -1 * it (not after / % ^, which bind tighter)
+                            tokenList.Add(new ConstantExpression(-1));
+                            tokenList.Add(new MultiplicationOperator());
+                            buffer = new StringBuilder();
+                            currentState = StateMachineStates.Wait;
+                        }
                         else if (IsSymbol(currentChar))
                         {
                             tokenList.Add(CompleteNumberParse(buffer.ToString()));
@@ -174,9 +182,9 @@ namespace DotNetMath.Parser
                             else
                             {
                                 IMathExpression lastToken = tokenList.Last();
-                                if (lastToken is IOperator || lastToken is OpenBracketExpression || lastToken is SeparatorExpression)
+                                if ((lastToken is IOperator && (lastToken as IOperator).ParameterCount > 1) || lastToken is OpenBracketExpression || lastToken is SeparatorExpression)
                                 {
-                                    //and after an operator or open bracket
+                                    //and after a binary operator, open bracket or separator
                                     buffer.Append('-');
                                     currentState = StateMachineStates.Number;
                                 }

@@ -93,9 +93,9 @@ namespace DotNetMath.SimEq
                 {
                     return false;
                 }
-                if (matrix[x, x] == 0)
+                for (Int64 r = x + 1; r < matrix.GetLength(0) && matrix[x, x] == 0; r++)
                 {
-                    SwapRows(x, x + 1);
+                    SwapRows(x, r);
                 }
                 if (matrix[x, x] == 0)
                 {

@@ -375,7 +375,7 @@ namespace DotNetMath.Parser.Functions
                 dateString += "Z";
             }
             DateTime ret;
-            if (!DateTime.TryParse(dateString, out ret))
+            if (!DateTime.TryParse(dateString, null, useUtc ? System.Globalization.DateTimeStyles.AdjustToUniversal : System.Globalization.DateTimeStyles.None, out ret))
             {
                 throw new Exception("The date/time string that was specified is not valid.");
             }

@@ -25,6 +25,13 @@ namespace DotNetMath.Parser.Operators
 
             Double v = Math.Floor(pVals[0]);
 
+            if (Double.IsNaN(v))
+                return Double.NaN;
+
+            // 171! and above are beyond the range of a Double
+            if (v > 170)
+                return Double.PositiveInfinity;
+
             return Fact(v);
         }
 
