@@ -85,142 +85,140 @@ namespace DotNetMath.Parser.Functions
                     binded_values[i] = context.GetValue((p[i] as VariableExpression).Name);
                 }
             }
-            string funcName;
-            funcName = this.name;
-            if ((funcName) == ("Abs"))
+            if (this.name == "Abs")
             {
                 return System.Math.Abs(binded_values[0]);
             }
-            else if ((funcName) == ("ACos"))
+            else if (this.name == "ACos")
             {
                 return System.Math.Acos(binded_values[0]);
             }
-            else if ((funcName) == ("ASin"))
+            else if (this.name == "ASin")
             {
                 return System.Math.Asin(binded_values[0]);
             }
-            else if ((funcName) == ("ATan"))
+            else if (this.name == "ATan")
             {
                 return System.Math.Atan(binded_values[0]);
             }
-            else if ((funcName) == ("Ceiling"))
+            else if (this.name == "Ceiling")
             {
                 return System.Math.Ceiling(binded_values[0]);
             }
-            else if ((funcName) == ("Cos"))
+            else if (this.name == "Cos")
             {
                 return System.Math.Cos(binded_values[0]);
             }
-            else if ((funcName) == ("Cosh"))
+            else if (this.name == "Cosh")
             {
                 return System.Math.Cosh(binded_values[0]);
             }
-            else if ((funcName) == ("Exp"))
+            else if (this.name == "Exp")
             {
                 return System.Math.Exp(binded_values[0]);
             }
-            else if ((funcName) == ("Floor"))
+            else if (this.name == "Floor")
             {
                 return System.Math.Floor(binded_values[0]);
             }
-            else if ((funcName) == ("Log10"))
+            else if (this.name == "Log10")
             {
                 return System.Math.Log10(binded_values[0]);
             }
-            else if ((funcName) == ("Ln"))
+            else if (this.name == "Ln")
             {
                 return System.Math.Log(binded_values[0]);
             }
-            else if ((funcName) == ("Log"))
+            else if (this.name == "Log")
             {
                 return System.Math.Log(binded_values[0], binded_values[1]);
             }
-            else if ((funcName) == ("Max"))
+            else if (this.name == "Max")
             {
                 return System.Math.Max(binded_values[0], binded_values[1]);
             }
-            else if ((funcName) == ("Min"))
+            else if (this.name == "Min")
             {
                 return System.Math.Min(binded_values[0], binded_values[1]);
             }
-            else if ((funcName) == ("Pow"))
+            else if (this.name == "Pow")
             {
                 return System.Math.Pow(binded_values[0], binded_values[1]);
             }
-            else if ((funcName) == ("Round"))
+            else if (this.name == "Round")
             {
                 return System.Math.Round(binded_values[0]);
             }
-            else if ((funcName) == ("Sign"))
+            else if (this.name == "Sign")
             {
                 return System.Math.Sign(binded_values[0]);
             }
-            else if ((funcName) == ("Sin"))
+            else if (this.name == "Sin")
             {
                 return System.Math.Sin(binded_values[0]);
             }
-            else if ((funcName) == ("Sinh"))
+            else if (this.name == "Sinh")
             {
                 return System.Math.Sinh(binded_values[0]);
             }
-            else if ((funcName) == ("Sqrt"))
+            else if (this.name == "Sqrt")
             {
                 return System.Math.Sqrt(binded_values[0]);
             }
-            else if ((funcName) == ("Tan"))
+            else if (this.name == "Tan")
             {
                 return System.Math.Tan(binded_values[0]);
             }
-            else if ((funcName) == ("Tanh"))
+            else if (this.name == "Tanh")
             {
                 return System.Math.Tanh(binded_values[0]);
             }
-            else if ((funcName) == ("Deg"))
+            else if (this.name == "Deg")
             {
                 return binded_values[0] * 57.29577951308232;
             }
-            else if ((funcName) == ("Rad"))
+            else if (this.name == "Rad")
             {
                 return binded_values[0] * 0.017453292519943295;
             }
-            else if ((funcName) == ("Clear"))
+            else if (this.name == "Clear")
             {
                 context.ClearAllVariables();
                 return 0;
             }
-            else if ((funcName) == ("Infinity"))
+            else if (this.name == "Infinity")
             {
                 return double.PositiveInfinity;
             }
-            else if ((funcName) == ("NegativeInfinity"))
+            else if (this.name == "NegativeInfinity")
             {
                 return double.NegativeInfinity;
             }
-            else if ((funcName) == ("If"))
+            else if (this.name == "If")
             {
                 return (binded_values[0] > 0) ? binded_values[1] : binded_values[2];
             }
-            else if ((funcName) == ("Pi"))
+            else if (this.name == "Pi")
             {
                 return System.Math.PI;
             }
-            else if ((funcName) == ("And"))
+            else if (this.name == "And")
             {
                 return AndFunction(binded_values[0], binded_values[1]);
             }
-            else if ((funcName) == ("Or"))
+            else if (this.name == "Or")
             {
                 return OrFunction(binded_values[0], binded_values[1]);
             }
-            else if ((funcName) == ("Not"))
+            else if (this.name == "Not")
             {
                 return NotFunction(binded_values[0]);
             }
-            else if ((funcName) == ("Xor"))
+            else if (this.name == "Xor")
             {
                 return XorFunction(binded_values[0], binded_values[1]);
             }
-            else if ((funcName) == ("Date"))
+            else if (this.name == "Date")
             {
                 IValueExpression[] stringBoundParameters = context.BindWithStringSupport(p);
                 StringConstantExpression sce = stringBoundParameters.FirstOrDefault() as StringConstantExpression;
@@ -230,7 +228,7 @@ namespace DotNetMath.Parser.Functions
                 }
                 return DateFunction(sce.Value);
             }
-            else if ((funcName) == ("UtcDate"))
+            else if (this.name == "UtcDate")
             {
                 IValueExpression[] stringBoundParameters = context.BindWithStringSupport(p);
                 StringConstantExpression sce = stringBoundParameters.FirstOrDefault() as StringConstantExpression;
@@ -240,40 +238,40 @@ namespace DotNetMath.Parser.Functions
                 }
                 return DateFunction(sce.Value, true);
             }
-            else if ((funcName) == ("UtcOffset"))
+            else if (this.name == "UtcOffset")
             {
                 var offset = System.TimeZoneInfo.Local.GetUtcOffset(DateTime.Now);
                 return offset.Ticks;
             }
-            else if ((funcName) == ("Now"))
+            else if (this.name == "Now")
             {
                 return DateTime.Now.Ticks;
             }
-            else if ((funcName) == ("UtcNow"))
+            else if (this.name == "UtcNow")
             {
                 return DateTime.UtcNow.Ticks;
             }
-            else if ((funcName) == ("Year"))
+            else if (this.name == "Year")
             {
                 return YearFunction(binded_values[0]);
             }
-            else if ((funcName) == ("Month"))
+            else if (this.name == "Month")
             {
                 return MonthFunction(binded_values[0]);
             }
-            else if ((funcName) == ("Day"))
+            else if (this.name == "Day")
             {
                 return DayFunction(binded_values[0], binded_values[1] != 0.0);
             }
-            else if ((funcName) == ("Hour"))
+            else if (this.name == "Hour")
             {
                 return HourFunction(binded_values[0], binded_values[1] != 0.0);
             }
-            else if ((funcName) == ("Minute"))
+            else if (this.name == "Minute")
             {
                 return MinuteFunction(binded_values[0], binded_values[1] != 0.0);
             }
-            else if ((funcName) == ("Second"))
+            else if (this.name == "Second")
             {
                 return SecondFunction(binded_values[0], binded_values[1] != 0.0);
             }
