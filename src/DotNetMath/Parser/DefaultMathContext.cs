@@ -88,16 +88,13 @@ namespace DotNetMath.Parser
         {
             StringBuilder sb = new StringBuilder();
 
-            string key;
-            foreach (string key_loopVariable in this.variableMap.Keys)
+            foreach (string key in this.variableMap.Keys)
             {
-                key = key_loopVariable;
                 sb.AppendLine(string.Format("{0}={1}", key, this.variableMap[key]));
             }
 
-            foreach (string key_loopVariable in this.stringVariableMap.Keys)
+            foreach (string key in this.stringVariableMap.Keys)
             {
-                key = key_loopVariable;
                 sb.AppendLine(string.Format("{0}=\"{1}\"", key, this.stringVariableMap[key]));
             }
 
