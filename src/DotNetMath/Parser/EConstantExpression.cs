@@ -3,7 +3,7 @@ namespace DotNetMath.Parser
     internal class EConstantExpression : ConstantExpression
     {
         internal EConstantExpression()
-            : base(2.718281828459045)
+            : base(System.Math.E)
         {
 
         }

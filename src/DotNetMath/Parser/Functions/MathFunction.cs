@@ -175,11 +175,11 @@ namespace DotNetMath.Parser.Functions
             }
             else if (this.name == "Deg")
             {
-                return binded_values[0] * 57.29577951308232;
+                return binded_values[0] * (180 / System.Math.PI);
             }
             else if (this.name == "Rad")
             {
-                return binded_values[0] * 0.017453292519943295;
+                return binded_values[0] * (System.Math.PI / 180);
             }
             else if (this.name == "Clear")
             {
